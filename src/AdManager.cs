@@ -32,8 +32,8 @@ public class AdManager : NeonShiftElement {
         if (result == ShowResult.Finished)
         {
             Debug.Log("Video completed - Offer a reward to the player");
-            // The reward is added to the "allPoints" key.
-            PlayerPrefs.SetInt("allPoints", PlayerPrefs.GetInt("allPoints") + rewardStarsAmount);
+            // The reward is added to the star balance that the shop shows and spends.
+            PlayerPrefs.SetInt("allStars", PlayerPrefs.GetInt("allStars") + rewardStarsAmount);
           
         }
         else if (result == ShowResult.Skipped)
