@@ -46,9 +46,9 @@ public class NeonShopController : MonoBehaviour
         // Integer division, e.g. 450 points gives 4; this value also drives the slider.
         pointsPercenteage = currentPoints / 100;
 
-        // Integer division again, so 4 at level 2 shows "2%"; a stored level of 0 throws
-        // DivideByZeroException here.
-        levelPercentage.text = (pointsPercenteage / currentLevelInt).ToString() + "%";
+        // Integer division again, so 4 at level 2 shows "2%"; a stored level of 0 (a fresh device)
+        // divides by 1.
+        levelPercentage.text = (pointsPercenteage / Mathf.Max(currentLevelInt, 1)).ToString() + "%";
 
         balanceText.text = PlayerPrefs.GetInt("allStars").ToString();
 
