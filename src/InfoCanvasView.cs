@@ -127,8 +127,8 @@ public class InfoCanvasView : NeonShiftElement
         levelLabel.text = "LEVEL " + currentLevel.ToString();
         levelProgressBar.maxValue = currentLevel * 100;
         levelProgressBar.value = actualLevelPoints;
-        // Integer division that throws DivideByZeroException when the saved level is 0.
-        percenteageLabel.text = (actualLevelPoints / currentLevel).ToString() + "%";
+        // Integer division; a saved level of 0 (a fresh device) divides by 1.
+        percenteageLabel.text = (actualLevelPoints / Mathf.Max(currentLevel, 1)).ToString() + "%";
     }
 
     IEnumerator NextLevelAnim() // LevelUp animation
