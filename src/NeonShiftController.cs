@@ -511,9 +511,8 @@ public class NeonShiftController : NeonShiftElement
             if (time < 1f)
             {
                 time += Time.deltaTime / 1f;
-                // colorCounter + 1 must stay inside colorList; nothing wraps it, so a long game
-                // runs off the end.
-                smoothLerpColor = Color.Lerp(colorList[colorCounter], colorList[colorCounter + 1], time);
+                // Both indices wrap round colorList, so a long game starts the list again.
+                smoothLerpColor = Color.Lerp(colorList[colorCounter % colorList.Length], colorList[(colorCounter + 1) % colorList.Length], time);
 
                 ChangeGameAmbientColor(smoothLerpColor);
             }
