@@ -88,6 +88,7 @@ public static class Scenes
         var bottomSpikes = Make("BottomSpikes", camera.transform, typeof(SpriteRenderer)).Placed(0f, -5f);
 
         var player = Make("Player", null, typeof(PlayerView), typeof(Rigidbody2D), typeof(PolygonCollider2D)).Tagged("Player").Placed(0f, -2f);
+        player.Get<Rigidbody2D>().gravityScale = 0f;
         view.playerView = player.Get<PlayerView>();
         Make("BodySprite", Make("Body", player.transform).transform, typeof(SpriteRenderer));
         var sprites = Make("Sprites", player.transform).transform;
