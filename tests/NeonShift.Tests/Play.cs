@@ -16,6 +16,16 @@ static class Play
         Host.Frame();
     }
 
+    /// <summary>Launched from the main menu, so the music object is there; the game scene running.</summary>
+    public static NeonShiftApplication Launch()
+    {
+        Host.Reset(1);
+        Scenes.Register();
+        Host.Load(0);
+        Host.Run(2.2f);
+        return App;
+    }
+
     public static NeonShiftApplication App => Object.FindObjectOfType<NeonShiftApplication>();
     public static GameObject Player => GameObject.Find("Player");
 
