@@ -56,7 +56,8 @@ static class Program
                 break;
             case "scene":
                 Scene scene = SceneManager.GetActiveScene();
-                Console.WriteLine($"scene {scene.buildIndex} {scene.name}, game time {Time.time:F2} s");
+                Console.WriteLine($"scene {scene.buildIndex} {scene.name}, game time {Time.time:F2} s"
+                    + (Camera.main != null ? ", camera at " + Camera.main.transform.position : ""));
                 break;
             default: Console.WriteLine("? unknown command: " + words[0]); break;
         }
@@ -84,7 +85,13 @@ static class Program
         }
         GameObject go = Find(name);
         if (go == null) return;
-        string text = go.GetComponent<Text>()?.text ?? go.GetComponent<TextMesh>()?.text;
-        Console.WriteLine(text == null ? "? " + name + " shows no text" : name + ": " + text);
+        // An object with no text shows where it is, and what its sprite or image shows.
+        var sprite = go.GetComponent<SpriteRenderer>();
+        var image = go.GetComponent<Image>();
+        string text = go.GetComponent<Text>()?.text ?? go.GetComponent<TextMesh>()?.text
+            ?? "at " + (go.transform is RectTransform rt ? (Vector3)rt.anchoredPosition : go.transform.position)
+            + (sprite != null ? $", sprite {sprite.sprite?.name}, colour {sprite.color}" : "")
+            + (image != null ? $", sprite {image.sprite?.name}, fill {image.fillAmount:F2}" : "");
+        Console.WriteLine(name + ": " + text);
     }
 }
