@@ -69,11 +69,7 @@ public class GameplayTests
     [Fact]
     public void SkinOneShowsTheArrowUntilTheStartThenTheSkinFlippedByDirection()
     {
-        Host.Reset(1);
-        Scenes.Register();
-        PlayerPrefs.SetInt("current_skin", 1);
-        Host.Load(1);
-        Host.Frame();
+        Play.Load(1, ("current_skin", 1));
         var sprite = Play.Player.transform.GetChild(0).GetChild(0).GetComponent<SpriteRenderer>();
         Assert.Equal("arrowToUp", sprite.sprite.name);
 
@@ -193,12 +189,7 @@ public class GameplayTests
     [InlineData(2, 1000, 500, 2, 1500)]
     public void DeathSavesTheLevelCarryingPointsPastItsLimit(int level, int saved, int points, int newLevel, int newPoints)
     {
-        Host.Reset(1);
-        Scenes.Register();
-        PlayerPrefs.SetInt("current_level", level);
-        PlayerPrefs.SetInt("current_level_points", saved);
-        Host.Load(1);
-        Host.Frame();
+        Play.Load(1, ("current_level", level), ("current_level_points", saved));
         var info = Play.App.view.InfoCanvasView;
         Assert.Equal("LEVEL " + level, info.levelLabel.text);
         Assert.Equal(saved / 100 / System.Math.Max(level, 1) + "%", info.percenteageLabel.text);
@@ -245,11 +236,7 @@ public class GameplayTests
     [InlineData(0, false)]
     public void SavedStatesSetSoundAndTheFpsCounterAtStart(int state, bool on)
     {
-        Host.Reset(1);
-        Scenes.Register();
-        PlayerPrefs.SetInt("audioState", state);
-        PlayerPrefs.SetInt("fpsCounter_state", state);
-        Host.Load(1);
+        Play.Load(1, ("audioState", state), ("fpsCounter_state", state));
         Host.Run(0.1f);
         Assert.Equal(on, Camera.main.GetComponent<AudioListener>().enabled);
         Assert.Equal(on ? "audioOn" : "audioOff", Play.App.controller.audioControlsImage.sprite.name);

@@ -7,11 +7,13 @@ using Xunit;
 /// <summary>Runs the game's scenes through the stand-in's host, as the example does.</summary>
 static class Play
 {
-    /// <summary>A fresh device: the scene loaded and its first frame run.</summary>
-    public static void Load(int scene, int seed = 1)
+    /// <summary>A device with only these values saved: the scene loaded and its first frame run.</summary>
+    public static void Load(int scene, params (string key, object value)[] saved)
     {
-        Host.Reset(seed);
+        Host.Reset(1);
         Scenes.Register();
+        foreach (var pref in saved)
+            if (pref.value is string text) PlayerPrefs.SetString(pref.key, text); else PlayerPrefs.SetInt(pref.key, (int)pref.value);
         Host.Load(scene);
         Host.Frame();
     }
@@ -19,9 +21,7 @@ static class Play
     /// <summary>Launched from the main menu, so the music object is there; the game scene running.</summary>
     public static NeonShiftApplication Launch()
     {
-        Host.Reset(1);
-        Scenes.Register();
-        Host.Load(0);
+        Load(0);
         Host.Run(2.2f);
         return App;
     }
@@ -65,9 +65,9 @@ static class Play
     }
 
     /// <summary>GameScene with the run begun by the start button.</summary>
-    public static NeonShiftApplication Begin(int seed = 1)
+    public static NeonShiftApplication Begin()
     {
-        Load(1, seed);
+        Load(1);
         Player.SendMessage("HandleControls");
         Host.Frame();
         return App;

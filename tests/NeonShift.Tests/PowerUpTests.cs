@@ -128,12 +128,8 @@ public class PowerUpTests
     [Fact]
     public void ShootingStarsRainWhileTheyLastWithTheMusicFadedUp()
     {
-        Host.Reset(1);
-        Scenes.Register();
-        Host.Load(0);
-        Host.Run(2.2f);
+        var app = Play.Launch();
         Play.Player.SendMessage("HandleControls");
-        var app = Play.App;
         var music = GameObject.Find("AudioManager").GetComponent<Animator>();
         Play.PowerUp(3);
         Host.Trigger(Play.Player, "PowerUp");

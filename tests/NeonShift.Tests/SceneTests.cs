@@ -9,11 +9,7 @@ public class SceneTests
     [InlineData(0, false)]
     public void LaunchSetsTheScreenAndMusicThenLoadsTheGameKeepingTheMusic(int audioState, bool musicOn)
     {
-        Host.Reset(1);
-        Scenes.Register();
-        PlayerPrefs.SetInt("audioState", audioState);
-        Host.Load(0);
-        Host.Frame();
+        Play.Load(0, ("audioState", audioState));
         Assert.Equal(60, Application.targetFrameRate);
         Assert.Equal(853, Screen.height);
         Assert.Equal(musicOn, GameObject.Find("MainMenu").GetComponent<AudioSource>().enabled);

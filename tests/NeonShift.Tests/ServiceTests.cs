@@ -92,11 +92,7 @@ public class ServiceTests
     [InlineData(0, false)]
     public void LaunchSignsInWhileGpgsStateAllows(int gpgsState, bool signsIn)
     {
-        Host.Reset(1);
-        Scenes.Register();
-        if (gpgsState >= 0) PlayerPrefs.SetInt("gpgs_state", gpgsState);
-        Host.Load(0);
-        Host.Frame();
+        Play.Load(0, gpgsState >= 0 ? new (string, object)[] { ("gpgs_state", gpgsState) } : new (string, object)[0]);
         Assert.Equal(signsIn, Social.localUser.authenticated);
         Assert.Equal(!signsIn, PlayerPrefs.HasKey("GPGS_username"));
     }

@@ -1,20 +1,13 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class ShopTests
 {
-    static NeonShopController Open(int level, int levelPoints, int stars, params (string key, int value)[] saved)
+    static NeonShopController Open(int level, int levelPoints, int stars, params (string key, object value)[] saved)
     {
-        Host.Reset(1);
-        Scenes.Register();
-        PlayerPrefs.SetInt("current_level", level);
-        PlayerPrefs.SetInt("current_level_points", levelPoints);
-        PlayerPrefs.SetInt("allStars", stars);
-        PlayerPrefs.SetString("GPGS_username", "Neo");
-        foreach (var pref in saved) PlayerPrefs.SetInt(pref.key, pref.value);
-        Host.Load(2);
-        Host.Frame();
+        Play.Load(2, saved.Concat(new (string, object)[] { ("current_level", level), ("current_level_points", levelPoints), ("allStars", stars), ("GPGS_username", "Neo") }).ToArray());
         return GameObject.Find("Controler").GetComponent<NeonShopController>();
     }
 
