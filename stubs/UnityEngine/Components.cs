@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode2D { Force, Impulse }
+    public enum ForceMode2D { Force }
 
     public class Rigidbody2D : Component
     {
@@ -14,7 +14,7 @@ namespace UnityEngine
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
-            velocity += force * (mode == ForceMode2D.Force ? 0.02f / mass : 1f / mass);
+            velocity += force * (0.02f / mass);
         }
 
         public void AddRelativeForce(Vector2 relativeForce, ForceMode2D mode = ForceMode2D.Force)
