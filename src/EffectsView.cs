@@ -84,6 +84,7 @@ public class EffectsView : NeonShiftElement {
 
        while (usedValues.Contains(val))
            val = Random.Range(min, max);
+       usedValues.Add(val);
 
        // The list resets once its size equals max; this assumes min is 0.
        if (usedValues.Count == max)

@@ -114,6 +114,22 @@ public class GameplayTests
     }
 
     [Fact]
+    public void EachComboTextShowsOnceBeforeAnyRepeats()
+    {
+        var app = Play.Begin();
+        var camera = Camera.main.transform;
+        var shown = new List<string>();
+        for (int i = 0; i < 12; i++)
+        {
+            app.view.effectsView.ShowComboText();
+            shown.Add(camera.GetChild(camera.childCount - 1).name);
+        }
+        var texts = new HashSet<string> { "ComboText1(Clone)", "ComboText2(Clone)", "ComboText3(Clone)" };
+        for (int cycle = 0; cycle < 12; cycle += 3)
+            Assert.True(texts.SetEquals(shown.GetRange(cycle, 3)), string.Join(" ", shown));
+    }
+
+    [Fact]
     public void AStarPulsesTheCounterAndGoesAfterAFewTenths()
     {
         Play.Begin();
