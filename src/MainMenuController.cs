@@ -56,17 +56,17 @@ public class MainMenuController : MonoBehaviour {
         WWW www = new WWW(timeServer);
         yield return www;
 
-        // DateTime.Parse throws FormatException when the response is not a date, and the saved
-        // time then stays unchanged.
-        date = System.DateTime.Parse(www.text);
+        // When the response is not a date, the saved server time stays unchanged; the emulated
+        // date is saved all the same.
+        bool serverTimeRead = System.DateTime.TryParse(www.text, out date);
 
         // Either way, the time stored under "serverTime" is the text of a DateTime in the device
         // culture.
-        if (!useEmulatedTimeDate) // if we do not use emulatedDate, we use server date/time
+        if (!useEmulatedTimeDate && serverTimeRead) // if we do not use emulatedDate, we use server date/time
         {
             PlayerPrefs.SetString("serverTime", date.ToString());
         }
-        else // else we will use emulatedDate/time
+        else if (useEmulatedTimeDate) // else we will use emulatedDate/time
         {
             PlayerPrefs.SetString("serverTime", emulatedDate.ToString());
         }

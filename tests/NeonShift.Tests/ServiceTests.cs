@@ -34,18 +34,20 @@ public class ServiceTests
         Assert.True(Math.Abs((saved - expected).TotalMinutes) < 1);
     }
 
-    [Fact]
-    public void WithNoServerTheParseFailureIsLoggedAndTheOldTimeStays()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void WithNoServerTheOldTimeStaysOrTheEmulatedDateIsSaved(bool emulated)
     {
         var closed = new TcpListener(IPAddress.Loopback, 0);
         closed.Start();
         int port = ((IPEndPoint)closed.LocalEndpoint).Port;
         closed.Stop();
 
-        Launch(port);
+        Launch(port, emulated);
 
-        Assert.Equal("before", PlayerPrefs.GetString("serverTime"));
-        Assert.IsType<FormatException>(Assert.Single(Host.Errors));
+        Assert.Equal(emulated ? new DateTime(2026, 1, 1).ToString() : "before", PlayerPrefs.GetString("serverTime"));
+        Assert.Empty(Host.Errors);
     }
 
     [Theory]
