@@ -93,31 +93,29 @@ public class InfoCanvasView : NeonShiftElement
 
     void SetProfileData() // Set new user data
     {
-        // The coroutine runs up to its first yield before returning, so the values saved below are
-        // the ones it set by then.
+        // The coroutine saves the new level and points once it has carried them over every level.
         StartCoroutine(AddRestOfPoints());
-        PlayerPrefs.SetInt("current_level", currentLevelToSet);
-        PlayerPrefs.SetInt("current_level_points", currentPointsToSet);
     }
 
     IEnumerator AddRestOfPoints() // Distribute rest of points after owerflov
     {
+        currentLevelToSet = currentLevel;
+        currentPointsToSet = currentPoints + app.model.points;
         // A level holds level * 10000 points; at level 0 the limit is 0, so any non-negative total
-        // passes the test.
-        while (currentPoints + app.model.points >= currentLevel * 10000)
+        // passes the test. Each pass goes up one level with what is left.
+        while (currentPointsToSet >= currentLevelToSet * 10000)
         {
             levelProgressBar.value = 0;
-            currentLevelToSet = currentLevel + 1;
+            currentLevelToSet = currentLevelToSet + 1;
             // Example: level 2 with 15000 saved and 8000 earned gives 23000 - 20000 = 3000 carried
             // into level 3.
-            int nextLevelRest = (currentPoints + app.model.points) - ((currentLevelToSet - 1) * 10000);
+            int nextLevelRest = currentPointsToSet - ((currentLevelToSet - 1) * 10000);
             currentPointsToSet = nextLevelRest;
             StartCoroutine(NextLevelAnim());
             yield return new WaitForSeconds(0.5f);
         }
-        // Reached only when the loop test fails; it replaces any values the loop set.
-        currentLevelToSet = currentLevel;
-        currentPointsToSet = currentPoints + app.model.points;
+        PlayerPrefs.SetInt("current_level", currentLevelToSet);
+        PlayerPrefs.SetInt("current_level_points", currentPointsToSet);
     }
 
     void ApplyGottenProfileData() // Attach data to game scene

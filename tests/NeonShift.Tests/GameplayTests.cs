@@ -203,6 +203,7 @@ public class GameplayTests
     [InlineData(0, 0, 700, 1, 700)]
     [InlineData(2, 15000, 8000, 3, 3000)]
     [InlineData(2, 1000, 500, 2, 1500)]
+    [InlineData(0, 0, 10500, 2, 500)]
     public void DeathSavesTheLevelCarryingPointsPastItsLimit(int level, int saved, int points, int newLevel, int newPoints)
     {
         Play.Load(1, ("current_level", level), ("current_level_points", saved));
@@ -214,7 +215,7 @@ public class GameplayTests
         Play.Player.SendMessage("HandleControls");
         Play.App.model.points = points;
         Host.Collide(Play.Player, "Walls");
-        Play.RunGame(0.6f);
+        Play.RunGame(1.1f);
 
         Assert.Equal(newLevel, PlayerPrefs.GetInt("current_level"));
         Assert.Equal(newPoints, PlayerPrefs.GetInt("current_level_points"));
