@@ -38,6 +38,7 @@ public class PowerUpsView : NeonShiftElement
                 neonShiftModel.isMagnetPowerUpActive = false;
                 GameObject.Find("StellarMagnetPowerUp").GetComponent<Animator>().enabled = true;
                 Destroy(GameObject.Find("StellarMagnetPowerUp"), 0.5f);
+                GameObject.Find("StellarMagnetPowerUp").name = "EndedPowerUp";
             }
         }
 
@@ -50,6 +51,7 @@ public class PowerUpsView : NeonShiftElement
                 neonShiftModel.isShootingStarsPowerUpActive = false;
                 GameObject.Find("ShootingStarsPowerUp").GetComponent<Animator>().enabled = true;
                 Destroy(GameObject.Find("ShootingStarsPowerUp"), 0.5f);
+                GameObject.Find("ShootingStarsPowerUp").name = "EndedPowerUp";
             }
         }
 
@@ -68,8 +70,10 @@ public class PowerUpsView : NeonShiftElement
             {
                 neonShiftModel.isNeoProtectorPowerUpActive = false;
                 GameObject.Find("NeoProtectorPowerUp").GetComponent<Animator>().enabled = true;
-                // The half-second delay gives the icon's exit animation time to play.
+                // The half-second delay gives the icon's exit animation time to play; renamed, the
+                // ending icon is not refilled, and the next pickup gets a timer of its own.
                 Destroy(GameObject.Find("NeoProtectorPowerUp"), 0.5f);
+                GameObject.Find("NeoProtectorPowerUp").name = "EndedPowerUp";
             }
         }
 
@@ -82,14 +86,15 @@ public class PowerUpsView : NeonShiftElement
                 neonShiftModel.isRubberBouncePowerUpActive = false;
                 GameObject.Find("StarMultiplierPowerUp").GetComponent<Animator>().enabled = true;
                 Destroy(GameObject.Find("StarMultiplierPowerUp"), 0.5f);
+                GameObject.Find("StarMultiplierPowerUp").name = "EndedPowerUp";
 
             }
         }
     }
 
     /// <summary>
-    /// Setting a lower count of at least 1 moves the first value timers left by one slot; negatives
-    /// are ignored.
+    /// Setting a lower count of at least 1 puts the first value timers in their slots, which moves
+    /// those after a destroyed timer left by one; negatives are ignored.
     /// </summary>
     public int CheckPosChange
     {
@@ -119,8 +124,9 @@ public class PowerUpsView : NeonShiftElement
 
             print("POWERUP " + i + " HAS BEEN MOVED");
 
-            // One slot is 90 units wide, matching the spacing used in AddPowerUp.
-            powerUpsRect.anchoredPosition = new Vector3(powerUpsRect.anchoredPosition.x - 90f, powerUpsRect.anchoredPosition.y, 0);
+            // One slot is 90 units wide, matching the spacing used in AddPowerUp; each timer goes to
+            // the slot of its place, so only those after a destroyed one move left.
+            powerUpsRect.anchoredPosition = new Vector3(60 + i * 90, powerUpsRect.anchoredPosition.y, 0);
         }
     }
 

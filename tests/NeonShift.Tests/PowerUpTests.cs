@@ -58,7 +58,7 @@ public class PowerUpTests
     }
 
     [Fact]
-    public void WhenATimerGoesTheOthersMoveOneSlotLeft()
+    public void WhenATimerGoesThoseAfterItMoveOneSlotLeft()
     {
         Play.Begin();
         Play.PowerUp(1);
@@ -73,10 +73,20 @@ public class PowerUpTests
 
         Assert.Null(GameObject.Find(Timers[1]));
         Assert.Equal(60f, GameObject.Find(Timers[0]).GetComponent<RectTransform>().anchoredPosition.x);
+
+        Play.PowerUp(1);
+        Host.Trigger(Play.Player, "PowerUp");
+        Play.RunGame(2f);
+        Play.PowerUp(0);
+        Host.Trigger(Play.Player, "PowerUp");
+        Play.RunGame(13.6f);
+
+        Assert.Null(GameObject.Find(Timers[1]));
+        Assert.Equal(60f, GameObject.Find(Timers[0]).GetComponent<RectTransform>().anchoredPosition.x);
     }
 
     [Fact]
-    public void TheSamePowerUpAgainRefillsItsTimer()
+    public void TheSamePowerUpAgainRefillsItsTimerOrOnceEndedStartsANewOne()
     {
         var app = Play.Begin();
         Play.PowerUp(1);
@@ -89,6 +99,16 @@ public class PowerUpTests
 
         Assert.Equal(1f, Fill(1).fillAmount);
         Assert.Equal(1, app.view.powerUpsView.transform.childCount);
+
+        Fill(1).fillAmount = 0.001f;
+        Host.Frame();
+        Play.PowerUp(1);
+        Host.Trigger(Play.Player, "PowerUp");
+        Play.RunGame(1f);
+
+        Assert.True(app.model.isRubberBouncePowerUpActive);
+        Assert.True(Fill(1).fillAmount > 0.9f);
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]
