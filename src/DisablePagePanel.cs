@@ -154,7 +154,7 @@ public class DisablePagePanel : MonoBehaviour
                     elementInfo.text = "YOUR LEVEL IS TOO LOW";
                     elementInfo.color = new Color32(255,0,90,255);
 
-                }else if(PlayerPrefs.GetInt("allStars")<neonShopController.elementData.elementPrice[selectedElement]){
+                }else if(PlayerPrefs.GetInt(elementBoughtKey)==0 && PlayerPrefs.GetInt("allStars")<neonShopController.elementData.elementPrice[selectedElement]){
                     elementInfo.text = "YOU DON'T HAVE ENOUGH STARS";
                     elementInfo.color = new Color32(255,0,90,255);
                 }else
@@ -211,7 +211,7 @@ public class DisablePagePanel : MonoBehaviour
                     elementInfo.text = "YOUR LEVEL IS TOO LOW";
                     elementInfo.color = new Color32(255,0,90,255);
 
-                }else if(PlayerPrefs.GetInt("allStars")<neonShopController.elementData.elementViewPrice[selectedViewElement]){
+                }else if(PlayerPrefs.GetInt(elementBoughtKey)==0 && PlayerPrefs.GetInt("allStars")<neonShopController.elementData.elementViewPrice[selectedViewElement]){
                     elementInfo.text = "YOU DON'T HAVE ENOUGH STARS";
                     elementInfo.color = new Color32(255,0,90,255);
                 }else

@@ -376,7 +376,7 @@ public class NeonShiftController : NeonShiftElement
         // Skins up to index 2 never turn on these calls.
         if (PlayerPrefs.GetInt("current_skin") > 2)
         {
-            playerView.transform.GetChild(0).gameObject.transform.Rotate(0f, 0f, playerView.transform.GetChild(0).gameObject.transform.rotation.z + 90f);
+            playerView.transform.GetChild(0).gameObject.transform.Rotate(0f, 0f, 90f);
         }
     }
 
@@ -384,7 +384,7 @@ public class NeonShiftController : NeonShiftElement
     {
         if (PlayerPrefs.GetInt("current_skin") > 2)
         {
-            playerView.transform.GetChild(0).gameObject.transform.Rotate(0f, 0f, playerView.transform.GetChild(0).gameObject.transform.rotation.z - 90f);
+            playerView.transform.GetChild(0).gameObject.transform.Rotate(0f, 0f, -90f);
         }
     }
 
@@ -602,14 +602,19 @@ public class NeonShiftController : NeonShiftElement
         {
             print("works");
             neonShiftView.cameraView.GetComponent<AudioListener>().enabled = true;
-            // audioManager is set at Start only when AudioManager exists, so this throws without
-            // it.
-            audioManager.enabled = true;
+            // audioManager is set at Start only when AudioManager exists.
+            if (audioManager != null)
+            {
+                audioManager.enabled = true;
+            }
         }
         else
         {
             neonShiftView.cameraView.GetComponent<AudioListener>().enabled = false;
-            audioManager.enabled = false;
+            if (audioManager != null)
+            {
+                audioManager.enabled = false;
+            }
         }
     }
 
