@@ -22,7 +22,8 @@ public class PowerUpsView : NeonShiftElement
 
     void Update()
     {
-        // The child count goes through CheckPosChange, so a destroyed timer shifts the rest left.
+        // The child count goes through CheckPosChange, so the timers after a destroyed one shift
+        // left.
         CheckPosChange = gameObject.transform.childCount;
 
         neonShiftModel = app.model;
