@@ -96,8 +96,8 @@ public class CameraView : NeonShiftElement {
         {
             GameObject fallingAlertObject = Instantiate(fallingAlertGameObject, this.gameObject.transform, false);
             fallingAlertObject.transform.position = laserRangesPivotPositions[index];
-            // 3 / 1 is integer 3, so the alert lives three seconds.
-            Destroy(fallingAlertObject,3 / 1);
+            // The alert lives three seconds.
+            Destroy(fallingAlertObject,3);
             StartCoroutine(neonShiftView.obstaclesView.SpawnFallingObstacle(laserRangesPivotPositions[index]));
         }
     }
