@@ -12,13 +12,13 @@ public class ElementScrollView : MonoBehaviour
     /// section.
     /// </summary>
     public void ChangeToViewsSection(){
-        nsc.GetComponent<NeonShopController>().ChangeToViewsSection();
+        nsc.ChangeToViewsSection();
         gameObject.GetComponent<ScrollRect>().content = viewsRectTransform;
         nsc.ShopOperationsHandler();
     }
 
     public void ChangeToSkinSection(){
-        nsc.GetComponent<NeonShopController>().ChangeToSkinSection();
+        nsc.ChangeToSkinSection();
         gameObject.GetComponent<ScrollRect>().content = skinsRectTransform;
         nsc.ShopOperationsHandler();
     }
