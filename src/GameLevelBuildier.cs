@@ -15,9 +15,9 @@ public class GameLevelBuildier : NeonShiftElement {
 	public GameObject laEffectLinePrefab;
 
 	private int nextPatternPos;
-	private GameObject nextPattern2;
-	private GameObject nextPatternGlow2;
-	private GameObject nextPatternStroke2;
+	private GameObject nextPattern;
+	private GameObject nextPatternGlow;
+	private GameObject nextPatternStroke;
 
 	private float nextPatternPositionY = 19.2f;
 
@@ -35,9 +35,9 @@ public class GameLevelBuildier : NeonShiftElement {
 
         nextPatternPos = 1;
         // Index 1 puts the first pattern at y = 19.2.
-        nextPattern2 = Instantiate(startPattern, new Vector3(0,nextPatternPositionY*nextPatternPos,0), Quaternion.identity, WallsAndStrokes);
-		nextPatternGlow2 = Instantiate(startPatternGlow, new Vector3(0,nextPatternPositionY*nextPatternPos,0), Quaternion.identity, GlowView);
-		nextPatternStroke2 = Instantiate(startPatternStroke, new Vector3(0,nextPatternPositionY*nextPatternPos,0), Quaternion.identity, WallsAndStrokes);
+        nextPattern = Instantiate(startPattern, new Vector3(0,nextPatternPositionY*nextPatternPos,0), Quaternion.identity, WallsAndStrokes);
+		nextPatternGlow = Instantiate(startPatternGlow, new Vector3(0,nextPatternPositionY*nextPatternPos,0), Quaternion.identity, GlowView);
+		nextPatternStroke = Instantiate(startPatternStroke, new Vector3(0,nextPatternPositionY*nextPatternPos,0), Quaternion.identity, WallsAndStrokes);
 	}
 
 	void Update () {
@@ -50,21 +50,21 @@ public class GameLevelBuildier : NeonShiftElement {
 
 		// A new pattern is spawned once the camera reaches the latest one, e.g. at index 3 y =
 		// 57.6.
-		if(app.view.cameraView.cameraGameObject.transform.position.y>=nextPattern2.transform.position.y){
+		if(app.view.cameraView.cameraGameObject.transform.position.y>=nextPattern.transform.position.y){
 
 			nextPatternPos+=1;
 
 			if(!app.model.gameStarted){
-				nextPattern2 = Instantiate(startPattern, new Vector3(0,nextPatternPositionY*nextPatternPos,0), Quaternion.identity, WallsAndStrokes);
-			    nextPatternGlow2 = Instantiate(startPatternGlow, new Vector3(0,nextPatternPositionY*nextPatternPos,0), Quaternion.identity, GlowView);
-			    nextPatternStroke2 = Instantiate(startPatternStroke, new Vector3(0,nextPatternPositionY*nextPatternPos,0), Quaternion.identity, WallsAndStrokes);
+				nextPattern = Instantiate(startPattern, new Vector3(0,nextPatternPositionY*nextPatternPos,0), Quaternion.identity, WallsAndStrokes);
+			    nextPatternGlow = Instantiate(startPatternGlow, new Vector3(0,nextPatternPositionY*nextPatternPos,0), Quaternion.identity, GlowView);
+			    nextPatternStroke = Instantiate(startPatternStroke, new Vector3(0,nextPatternPositionY*nextPatternPos,0), Quaternion.identity, WallsAndStrokes);
 			}else{
 				// The same index picks the body, glow and stroke, so the three arrays must line
 				// up.
 				random = Random.Range(0,randomPattern.Length);
-				nextPattern2 = Instantiate(randomPattern[random], new Vector3(0,nextPatternPositionY*nextPatternPos,0), Quaternion.identity, WallsAndStrokes);
-				nextPatternGlow2 = Instantiate(randomPatternGlow[random], new Vector3(0,nextPatternPositionY*nextPatternPos,0), Quaternion.identity, GlowView);
-			    nextPatternStroke2 = Instantiate(randomPatternStroke[random], new Vector3(0,nextPatternPositionY*nextPatternPos,0), Quaternion.identity, WallsAndStrokes);
+				nextPattern = Instantiate(randomPattern[random], new Vector3(0,nextPatternPositionY*nextPatternPos,0), Quaternion.identity, WallsAndStrokes);
+				nextPatternGlow = Instantiate(randomPatternGlow[random], new Vector3(0,nextPatternPositionY*nextPatternPos,0), Quaternion.identity, GlowView);
+			    nextPatternStroke = Instantiate(randomPatternStroke[random], new Vector3(0,nextPatternPositionY*nextPatternPos,0), Quaternion.identity, WallsAndStrokes);
 
 				// Values 0 to 6; 0, 1 and 2 enable the power-up spot, a 3 in 7 chance.
 				var chance = Random.Range(0,7);
@@ -76,12 +76,12 @@ public class GameLevelBuildier : NeonShiftElement {
 				print(chance+"- CHANCE");
 
 				// Every random stroke prefab must have a child named PotentialPowerupPlace.
-				nextPatternStroke2.transform.Find("PotentialPowerupPlace").gameObject.SetActive(System.Convert.ToBoolean(chance));
+				nextPatternStroke.transform.Find("PotentialPowerupPlace").gameObject.SetActive(System.Convert.ToBoolean(chance));
 			}
 		}
 
 		// Only the newest glow follows the shared animated color.
-		nextPatternGlow2.GetComponent<SpriteRenderer>().color = app.controller.smoothLerpColor;
+		nextPatternGlow.GetComponent<SpriteRenderer>().color = app.controller.smoothLerpColor;
 
 	}
 
