@@ -331,8 +331,6 @@ public class NeonShiftController : NeonShiftElement
 
     public void ChangeParticlesColor(Color color)
     {
-        ParticleSystem[] particles = sceneEffects.GetComponentsInChildren<ParticleSystem>();
-
         starParticle.SetColor("_TintColor", color);
 
     }
@@ -671,7 +669,7 @@ public class NeonShiftController : NeonShiftElement
         // Spawns only one shield; a second pickup reuses the first.
         if(GameObject.Find("neoProtector(Clone)") == null)
         {
-            GameObject instantiateNeoProtector = Instantiate(neoProtectorPrefab, playerView.gameObject.transform);
+            Instantiate(neoProtectorPrefab, playerView.gameObject.transform);
         }
         while(neonShiftModel.isNeoProtectorPowerUpActive)
         {

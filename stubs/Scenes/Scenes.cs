@@ -194,7 +194,6 @@ public static class Scenes
         controller.topSpikes = topSpikes;
         controller.bottomSpikes = bottomSpikes;
         controller.sceneEffects = Make("SceneEffects", null);
-        Make("Sparks", controller.sceneEffects.transform, typeof(ParticleSystem));
         controller.glowMaterial = glowMaterial;
         controller.starParticle = new Material { name = "StarParticle" };
         controller.starPrefabMaterial = starMaterial;
