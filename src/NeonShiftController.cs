@@ -215,7 +215,7 @@ public class NeonShiftController : NeonShiftElement
         // 20, 600 after that, each times the multiplier.
         if (starCounter <= 6)
         {
-            // The multiplier is 2 only while the rubber bounce power-up runs.
+            // The multiplier is 2 only while the star multiplier power-up runs.
             neonShiftModel.points += 100 * multiplier;
         }
         else if (starCounter >= 7 && starCounter <= 13)
@@ -627,14 +627,14 @@ public class NeonShiftController : NeonShiftElement
     }
 
     /// <summary>
-    /// 0 is magnet, 1 rubber bounce, 2 protector, 3 shooting stars; any other value does nothing.
+    /// 0 is magnet, 1 star multiplier, 2 protector, 3 shooting stars; any other value does nothing.
     /// </summary>
     public void CallPowerUpEffect(int powerUpPosition) // Separate by power up type (from GlowView)
     {
         switch (powerUpPosition)
         {
             case 0: StartCoroutine(StellarMagnetPowerUp()); break;
-            case 1: StartCoroutine(RubberBouncePowerUp()); break;
+            case 1: StartCoroutine(StarMultiplierPowerUp()); break;
             case 2: StartCoroutine(NeoProtectorPowerUp()); break;
             case 3: StartCoroutine(ShootingStarsPowerUp()); break;
         }
@@ -650,12 +650,12 @@ public class NeonShiftController : NeonShiftElement
         }
     }
 
-    IEnumerator RubberBouncePowerUp()
+    IEnumerator StarMultiplierPowerUp()
     {
-        neonShiftModel.isRubberBouncePowerUpActive = true;
+        neonShiftModel.isStarMultiplierPowerUpActive = true;
         // While it lasts, each star is worth twice its points.
         multiplier = 2;
-        while (neonShiftModel.isRubberBouncePowerUpActive)
+        while (neonShiftModel.isStarMultiplierPowerUpActive)
         {
             yield return null;
         }

@@ -18,7 +18,7 @@ public class NeonShiftModel : NeonShiftElement
     public bool isMagnetPowerUpActive;
     public bool isShootingStarsPowerUpActive;
     public bool isNeoProtectorPowerUpActive;
-    public bool isRubberBouncePowerUpActive;
+    public bool isStarMultiplierPowerUpActive;
 
     private void Start()
     {

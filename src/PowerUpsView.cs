@@ -78,13 +78,13 @@ public class PowerUpsView : NeonShiftElement
             }
         }
 
-        if (neonShiftModel.isRubberBouncePowerUpActive)
+        if (neonShiftModel.isStarMultiplierPowerUpActive)
         {
             GameObject.Find("StarMultiplierPowerUp").transform.GetChild(0).gameObject.GetComponent<Image>().fillAmount -= Time.deltaTime / 15f;
 
             if (GameObject.Find("StarMultiplierPowerUp").transform.GetChild(0).gameObject.GetComponent<Image>().fillAmount <= 0f)
             {
-                neonShiftModel.isRubberBouncePowerUpActive = false;
+                neonShiftModel.isStarMultiplierPowerUpActive = false;
                 GameObject.Find("StarMultiplierPowerUp").GetComponent<Animator>().enabled = true;
                 Destroy(GameObject.Find("StarMultiplierPowerUp"), 0.5f);
                 GameObject.Find("StarMultiplierPowerUp").name = "EndedPowerUp";

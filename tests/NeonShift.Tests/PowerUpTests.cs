@@ -106,7 +106,7 @@ public class PowerUpTests
         Host.Trigger(Play.Player, "PowerUp");
         Play.RunGame(1f);
 
-        Assert.True(app.model.isRubberBouncePowerUpActive);
+        Assert.True(app.model.isStarMultiplierPowerUpActive);
         Assert.True(Fill(1).fillAmount > 0.9f);
         Assert.Empty(Host.Errors);
     }
