@@ -193,7 +193,6 @@ public static class Scenes
         controller.comboSequence = combo;
         controller.topSpikes = topSpikes;
         controller.bottomSpikes = bottomSpikes;
-        controller.sceneEffects = Make("SceneEffects", null);
         controller.glowMaterial = glowMaterial;
         controller.starParticle = new Material { name = "StarParticle" };
         controller.starPrefabMaterial = starMaterial;
